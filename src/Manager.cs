@@ -122,10 +122,10 @@ public class Manager : MonoBehaviour
 			if( GUI.Button( new Rect( ( Screen.width / 2 ) - ( 150/2 ), ( Screen.height / 2 ) + 15, 150, 30 ), "1 Player" ) )
 			{
 				audio.PlayOneShot( newGameClip );
-				// Only the left paddle becomes human, so the right paddle stays under computer
-				// control. Paddles are never set back to AI here, so a later one-player game keeps
-				// whatever a two-player game set.
+				// Only the left paddle becomes human; the right paddle is under computer control,
+				// even after a two-player game.
 				_paddlez[ 0 ].isAI = false;
+				_paddlez[ 1 ].isAI = true;
 				demo = false;
 				Reset();
 				_showGUI = false;
