@@ -84,11 +84,8 @@ public class Ball : MonoBehaviour
 			}
 			else if( col.tag == "Goal" ) // goal
 			{
-				// In demo mode the next ball is launched right away; scoring still runs below, but
-				// the win check is skipped.
-				if( _mgr.demo )
-					_mgr.LaunchBall();
-				else
+				// In demo mode the win check below is skipped, and the next ball is launched at the end.
+				if( !_mgr.demo )
 					_statusText.text = "Press space to launch ball.";
 				
 				if( col.name == "GoalLeft" ) // player 2 scores
@@ -126,6 +123,10 @@ public class Ball : MonoBehaviour
 					else
 						_mgr.audio.PlayOneShot( _mgr.goalScoredClip );
 				}
+				
+				// In demo mode the next ball is launched right away, toward the side that just scored.
+				if( _mgr.demo )
+					_mgr.LaunchBall();
 				
 				// Destroying the ball leaves the manager's reference null, which lets space launch
 				// the next one.
