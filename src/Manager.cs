@@ -141,9 +141,7 @@ public class Manager : MonoBehaviour
 				_showGUI = false;
 			}
 			
-			string bumpersText = "Toggle Bumpers";
-				
-			if( GUI.Button( new Rect( ( Screen.width / 2 ) - ( 150/2 ), ( Screen.height / 2 ) + 85, 150, 30 ), bumpersText ) )
+			if( GUI.Button( new Rect( ( Screen.width / 2 ) - ( 150/2 ), ( Screen.height / 2 ) + 85, 150, 30 ), "Toggle Bumpers" ) )
 			{
 				_useBumpers = !_useBumpers;
 				ResetBumpers();
